@@ -16,12 +16,12 @@ public class DestructScript : MonoBehaviour
 
     public void InflictDamage (float value)
     {
-        // When damage meets or exceeds health, the object is destroyed; Destroy is deferred to end
-        // of frame, so the subtraction below still runs.
+        // When damage meets or exceeds health, health stays at 0 and the object is destroyed.
         if (Health <= value)
         {
             Health = 0;
             Remove();
+            return;
         }
 
         Health -= value;

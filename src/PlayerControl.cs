@@ -23,8 +23,8 @@ public class PlayerControl : MonoBehaviour
     public GameObject PlayerSpawn;
 
     /// <summary>
-    /// Static so the camera and projectiles can read gravity direction without a reference; it
-    /// persists across scene loads.
+    /// Static so the camera and projectiles can read gravity direction without a reference; the
+    /// goal clears it before loading the next scene.
     /// </summary>
     public static bool inverted;
 
@@ -218,9 +218,7 @@ public class PlayerControl : MonoBehaviour
         if (other.gameObject.tag == "Knockback")
         {
             Vector3 hitDir = other.transform.position - transform.position;
-            // Direction is made relative to the knockback block, then reversed to point away from
-            // it.
-            hitDir = other.transform.InverseTransformDirection(hitDir);
+            // Direction is kept in world space, as velocity is, then reversed to point away from it.
             hitDir = hitDir * -1;
 
             // Forcing y non-negative keeps knockback from pushing downward.
@@ -291,7 +289,9 @@ public class PlayerControl : MonoBehaviour
 
         if (hit.gameObject.tag == "Goal")
         {
-            // Touching the goal loads build index 0.
+            // Touching the goal loads build index 0, with gravity set back to normal.
+            inverted = false;
+            verticalMult = 1f;
             SceneManager.LoadScene(0);
         }
 

@@ -89,7 +89,8 @@ public class PlayerTests : GameTest
     public void KnockbackThrowsAwayFromTheBlockAndNeverDown()
     {
         Level();
-        Scenes.Box("Block", "Knockback", 0, new Vector3(0, 2.4f, 0.8f), new Vector3(1, 1, 1), true);
+        var block = Scenes.Box("Block", "Knockback", 0, new Vector3(0, 2.4f, 0.8f), new Vector3(1, 1, 1), true);
+        block.transform.localRotation = Quaternion.AngleAxis(180, Vector3.up);
         Run(2);
         Assert.True(At.z < -0.1f);
         Assert.True(At.y > 1.2f);
@@ -139,8 +140,13 @@ public class PlayerTests : GameTest
         Run(1, "escape");
         Assert.True(Host.QuitAsked);
 
-        Run(30, "d");
+        PlayerControl.verticalMult = 0.3f;
+        Run(22, "d");
+        PlayerControl.inverted = true;
+        Run(8, "d");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Assert.False(PlayerControl.inverted);
+        Assert.Equal(1, PlayerControl.verticalMult);
         Assert.Empty(Host.Objects);
     }
 }

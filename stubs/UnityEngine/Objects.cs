@@ -119,8 +119,6 @@ namespace UnityEngine
         public Vector3 forward => rotation.Rotate(Vector3.forward);
         public Vector3 right => rotation.Rotate(Vector3.right);
 
-        public Vector3 InverseTransformDirection(Vector3 direction) => rotation.inverse.Rotate(direction);
-
         /// <summary>Setting it keeps the world position and rotation.</summary>
         public Transform parent
         {
