@@ -218,7 +218,7 @@ public class PlayerControl : MonoBehaviour
         if (other.gameObject.tag == "Knockback")
         {
             Vector3 hitDir = other.transform.position - transform.position;
-            // Direction is kept in world space, as velocity is, then reversed to point away from it.
+            // Direction stays in world space, as velocity is, and is reversed to point away from the block.
             hitDir = hitDir * -1;
 
             // Forcing y non-negative keeps knockback from pushing downward.
