@@ -5,8 +5,8 @@ public class Projectile : MonoBehaviour
 {
     private CharacterController cc;
 
-    private float rad;
-    private float radVert;
+    private float heading;
+    private float pitch;
     private float power = 5f;
 
     private float Gravity = 9.8f;
@@ -25,12 +25,12 @@ public class Projectile : MonoBehaviour
 
         // Power is read from the player's shooter, so the player must carry both tags and this
         // component.
-        PlayerShooter getPower = plr.GetComponent<PlayerShooter>();
+        PlayerShooter shooter = plr.GetComponent<PlayerShooter>();
 
         // Heading is taken from player yaw and pitch from camera pitch at spawn time, then fixed
         // for the shot's life.
-        rad = (Mathf.PI / 180f) * plr.transform.eulerAngles.y;
-        radVert = (Mathf.PI / 180f) * Camera.main.transform.eulerAngles.x;
+        heading = Mathf.Deg2Rad * plr.transform.eulerAngles.y;
+        pitch = Mathf.Deg2Rad * Camera.main.transform.eulerAngles.x;
         
         cc = this.GetComponent<CharacterController>();
 
@@ -44,7 +44,7 @@ public class Projectile : MonoBehaviour
         // The shot expires after five seconds if it hits nothing.
         Destroy(this.gameObject, 5f);
         // Base 5 times charge, so a full 50 charge gives 250.
-        power *= getPower.power;
+        power *= shooter.power;
     }
 
     // Update is called once per frame
@@ -59,12 +59,12 @@ public class Projectile : MonoBehaviour
     void DefaultShoot()
     {
         // Horizontal velocity keeps growing every frame along the fixed heading.
-        Velocity.x += power * Time.deltaTime * Mathf.Sin(rad);
-        Velocity.z += power * Time.deltaTime * Mathf.Cos(rad);
+        Velocity.x += power * Time.deltaTime * Mathf.Sin(heading);
+        Velocity.z += power * Time.deltaTime * Mathf.Cos(heading);
 
         // Unity pitch is positive when looking down, so the sign is flipped to make upward aim
         // positive.
-        float vertFactor = Mathf.Sin(radVert) * -1;
+        float vertFactor = Mathf.Sin(pitch) * -1;
         Velocity.y += power / Mass * Time.deltaTime * depreciate * vertFactor;
 
         Velocity.y -= Gravity * Mass * Time.deltaTime;
@@ -86,10 +86,10 @@ public class Projectile : MonoBehaviour
 
     void InvertShoot()
     {
-        Velocity.x += power * Time.deltaTime * Mathf.Sin(rad);
-        Velocity.z += power * Time.deltaTime * Mathf.Cos(rad);
+        Velocity.x += power * Time.deltaTime * Mathf.Sin(heading);
+        Velocity.z += power * Time.deltaTime * Mathf.Cos(heading);
 
-        float vertFactor = Mathf.Sin(radVert) * -1;
+        float vertFactor = Mathf.Sin(pitch) * -1;
         Debug.Log(vertFactor);
         // Inverted shots mirror vertical lift and gravity; depreciate rises toward 0.2 instead.
         Velocity.y -= power / Mass * Time.deltaTime * depreciate * vertFactor;
