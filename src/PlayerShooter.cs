@@ -43,7 +43,7 @@ public class PlayerShooter : MonoBehaviour
             start = 0;
 
             // The projectile reads power and aim itself in its own Start.
-            GameObject shot = Instantiate(projectile, barrel.transform.position, Quaternion.identity);
+            Instantiate(projectile, barrel.transform.position, Quaternion.identity);
         }
 
         if (charging)
