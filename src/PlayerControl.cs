@@ -149,10 +149,10 @@ public class PlayerControl : MonoBehaviour
         cc.Move(vel * Time.deltaTime);
     }
 
-    void Control(float move, float rotate)
+    void Control(float move, float straffe)
     {
         Move(move);
-        Straffe(rotate);
+        Straffe(straffe);
     }
 
     private void Move(float mv)
