@@ -65,30 +65,30 @@ public class Target : MonoBehaviour
     /// </summary>
     void EnableDisable ()
     {
-        foreach (GameObject gameObject in AffectedObjects)
+        foreach (GameObject affected in AffectedObjects)
         {
-            if (gameObject.activeSelf)
-                gameObject.SetActive(false);
+            if (affected.activeSelf)
+                affected.SetActive(false);
             else
-                gameObject.SetActive(true);
+                affected.SetActive(true);
         }
     }
 
     void Activate()
     {
-        foreach (GameObject gameObject in AffectedObjects)
+        foreach (GameObject affected in AffectedObjects)
         {
             // Each affected object must have a MovePad, or this throws.
-            MovePad pad = gameObject.GetComponent<MovePad>();
+            MovePad pad = affected.GetComponent<MovePad>();
             pad.active = true;
         }
     }
 
     void Delete()
     {
-        foreach (GameObject gameObject in AffectedObjects)
+        foreach (GameObject affected in AffectedObjects)
         {
-            Destroy(gameObject);
+            Destroy(affected);
         }
     }
 }
